@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Queues face turns and plays them one at a time, each only when Movement reports READ. It also
+/// Queues face turns and plays them one at a time, each only when Movement reports STILL. It also
 /// stores the start pose so the pieces can be reset.
 /// </summary>
 public class AutomaticCommands : MonoBehaviour
@@ -88,7 +88,7 @@ public class AutomaticCommands : MonoBehaviour
     {
         // Resetting is ignored while a turn is in progress, so a moving piece is never snapped
         // mid-rotation.
-        if (Movement.getState() == Movement.State.READ)
+        if (Movement.getState() == Movement.State.STILL)
         {
             foreach (GameObject obj in this.cubesOriginalPositions.Keys)
             {
@@ -120,7 +120,7 @@ public class AutomaticCommands : MonoBehaviour
         }
 
         // Pulls the next command only between turns. The queue is FIFO.
-        if (Movement.getState() == Movement.State.READ)
+        if (Movement.getState() == Movement.State.STILL)
         {
             if (this.commands.Count > 0)
             {
@@ -129,7 +129,7 @@ public class AutomaticCommands : MonoBehaviour
             }
         }
 
-        if (this.commandNow != null && Movement.getState() == Movement.State.READ)
+        if (this.commandNow != null && Movement.getState() == Movement.State.STILL)
         {
             Movement.SetSpeed(GameConfig.GetInstance().automaticRotationSpeed);
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using FaceID = Movement.FaceID;
 
 public class FaceIDScript : MonoBehaviour {
 

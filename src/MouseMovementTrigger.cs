@@ -73,7 +73,7 @@ public class MouseMovementTrigger : MonoBehaviour
 			
 			if (gestureState.Equals(State.NO_CLICK))
 			{
-				if (Physics.Raycast (ray, out hit, 100) && Movement.getState() == Movement.State.IDLE) {
+				if (Physics.Raycast (ray, out hit, 100) && Movement.getState() == Movement.State.STILL) {
 				   
 					// --- CLICK EDGE CUBE ---
 					if (gestureState.Equals(State.NO_CLICK)) {
@@ -270,7 +270,7 @@ public class MouseMovementTrigger : MonoBehaviour
                     createHints = false;
                 }
 
-                if (Physics.Raycast(ray, out hit, 100) && Movement.getState() == Movement.State.IDLE) {
+                if (Physics.Raycast(ray, out hit, 100) && Movement.getState() == Movement.State.STILL) {
 					
 					// --- 100% RIGHT TEST ---
 					foreach (GameObject cube in vertexCubes) {
@@ -308,7 +308,7 @@ public class MouseMovementTrigger : MonoBehaviour
 					}
 					
 					// --- WRONG TEST ---
-					if (Movement.getState() == Movement.State.IDLE) {
+					if (Movement.getState() == Movement.State.STILL) {
 						foreach (GameObject cube in centralCubes) {
 		                    
 							if (hit.transform.Equals (cube.transform)) {
@@ -453,7 +453,7 @@ public class MouseMovementTrigger : MonoBehaviour
                     createHints = false;
                 }
 
-                if (Physics.Raycast(ray, out hit, 100) && Movement.getState() == Movement.State.IDLE) {
+                if (Physics.Raycast(ray, out hit, 100) && Movement.getState() == Movement.State.STILL) {
 					
 					// --- RIGHT TEST ---
 					foreach (GameObject cube in edgeCubes) {
