@@ -28,11 +28,13 @@ public class Host
 		for (int i = 0; i < count && !PlayerLoop.hasQuit; i++) PlayerLoop.RunFrame();
 	}
 
-	void Mouse(bool held, string[] words)
+	/// <summary>Reads "X Y" (origin top-left) at words 1 and 2 as a pixel with its origin bottom-left.</summary>
+	static bool Pixel(string[] words, out Vector3 pixel)
 	{
-		if (words.Length > 2) pointer = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), Screen.height - float.Parse(words[2], CultureInfo.InvariantCulture), 0f);
-		Input.SetMouse(pointer, held);
-		Frames(1);
+		bool ok = float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+			& float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float y);
+		pixel = new Vector3(x, Screen.height - y, 0f);
+		return ok;
 	}
 
 	/// <summary>Runs one command; false for a line it does not know.</summary>
@@ -40,36 +42,43 @@ public class Host
 	{
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return true;
-		switch (w[0] + "/" + w.Length)
+		string command = w[0] + "/" + w.Length;
+		int frames = 1;
+		Vector3 pixel = pointer;
+		if ((command == "hold/3" || command == "wait/2") && !int.TryParse(w[w.Length - 1], out frames)) return false;
+		if (w.Length == 3 && command != "hold/3" && !Pixel(w, out pixel)) return false;
+		switch (command)
 		{
 			case "key/2":
 			case "hold/3":
-				KeyCode key = Enum.Parse<KeyCode>(w[1]);
+				if (!Enum.TryParse(w[1], out KeyCode key)) return false;
 				Input.SetKey(key, true);
-				Frames(w.Length == 3 ? int.Parse(w[2]) : 1);
+				Frames(frames);
 				Input.SetKey(key, false);
 				return true;
 			case "click/3":
-				Mouse(true, w);
-				Mouse(false, w);
+				Input.SetMouse(pointer = pixel, true);
+				Frames(1);
+				Input.SetMouse(pixel, false);
+				Frames(1);
 				return true;
 			case "down/3":
-				Mouse(true, w);
-				return true;
 			case "move/3":
-				Mouse(true, w);
+				Input.SetMouse(pointer = pixel, true);
+				Frames(1);
 				return true;
 			case "up/1":
-				Mouse(false, w);
+				Input.SetMouse(pointer, false);
+				Frames(1);
 				return true;
 			case "tap/3":
-				Input.SetTouches(new Vector2(float.Parse(w[1], CultureInfo.InvariantCulture), Screen.height - float.Parse(w[2], CultureInfo.InvariantCulture)));
+				Input.SetTouches(new Vector2(pixel.x, pixel.y));
 				Frames(1);
 				Input.SetTouches();
 				Frames(1);
 				return true;
 			case "wait/2":
-				Frames(int.Parse(w[1]));
+				Frames(frames);
 				return true;
 			case "print/1":
 				output.Write(Print());

@@ -289,9 +289,8 @@ public class Movement : MonoBehaviour {
 			keyCodeNow=keyCodeDoubleAH;
 		}
 		
-		// Update always passes the instance's skip, left from the last RotateFace call that
-		// started a turn, so a skipped replay move also makes the next key turn finish at once.
-		RotateFace(keyDown, keyCodeNow, true, skip);
+		// A key turn is never skipped; a turn under way keeps the skip it started with.
+		RotateFace(keyDown, keyCodeNow, true, false);
 	}
 	
 	public static State getState(){

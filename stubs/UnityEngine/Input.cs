@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None, A, B, C, D, F, L, M, R, S, U, X, Y, Z,
+		A, B, C, D, F, L, M, R, S, U, X, Y, Z,
 		Alpha1, Alpha2, Alpha3, Alpha4, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6,
 		UpArrow, DownArrow, RightArrow, LeftArrow, Minus, Equals, Escape
 	}
