@@ -118,7 +118,7 @@ public class JobTests
 	{
 		Game game = new Game();
 		game.Run("down " + game.At(0, 1, -1.5f), "wait 1");
-		Assert.Equal(4, game.Hints().Length);
+		Assert.Equal(new[] { "hintArrow(Clone)", "hintArrow(Clone)", "hintArrow90Cam(Clone)", "hintArrowCam(Clone)" }, game.Hints().OrderBy(n => n));
 		Assert.Contains("hintArrow(Clone) at", game.host.Print());
 		game.Run("up");
 		Assert.Empty(game.Hints());
