@@ -124,7 +124,7 @@ public class Host
 		return stickers;
 	}
 
-	static string Format(Vector3 v) { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", v.x, v.y, v.z); }
+	static string Format(Vector3 v) { return string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", v.x, v.y, v.z); }
 
 	/// <summary>What a player would see: the faces, the GUI drawn in the last frame, the camera, the
 	/// skybox and the other active objects.</summary>
@@ -134,13 +134,13 @@ public class Host
 		for (int face = 0; face < 6; face++)
 		{
 			string[] s = Stickers(face);
-			text.AppendLine(string.Format("{0,-7}{1} {2} {3} | {4} {5} {6} | {7} {8} {9}", faceNames[face] + ":", s[0], s[1], s[2], s[3], s[4], s[5], s[6], s[7], s[8]));
+			text.AppendLine(string.Format("{0,-8}{1} {2} {3} | {4} {5} {6} | {7} {8} {9}", faceNames[face] + ":", s[0], s[1], s[2], s[3], s[4], s[5], s[6], s[7], s[8]));
 		}
 		foreach (GUIControl c in GUI.controls)
-			text.AppendLine(string.Format("button [{0}] at {1},{2} size {3}x{4}{5}", c.text, c.rect.x, c.rect.y, c.rect.width, c.rect.height, c.enabled ? "" : " (greyed)"));
+			text.AppendLine(string.Format(CultureInfo.InvariantCulture, "button [{0}] at {1:0.#},{2:0.#} size {3:0.#}x{4:0.#}{5}", c.text, c.rect.x, c.rect.y, c.rect.width, c.rect.height, c.enabled ? "" : " (greyed)"));
 		Camera camera = Camera.mainCamera;
 		if (camera != null)
-			text.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "camera at {0} turned {1} size {2:0.##}",
+			text.AppendLine(string.Format(CultureInfo.InvariantCulture, "camera at {0} turned {1} size {2:0.##}",
 				Format(camera.transform.position), Format(camera.transform.rotation.eulerAngles), camera.orthographicSize));
 		List<string> sides = new List<string>();
 		foreach (string side in new[] { "_FrontTex", "_BackTex", "_RightTex", "_LeftTex", "_UpTex", "_DownTex" })
