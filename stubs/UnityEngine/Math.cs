@@ -181,12 +181,8 @@ namespace UnityEngine
 		public static float Angle(Quaternion a, Quaternion b)
 		{
 			// The turn from a to b is conj(a) * b: its angle is 2 atan2(|xyz|, |w|).
-			double ax = -a.x, ay = -a.y, az = -a.z, aw = a.w;
-			double x = aw * b.x + ax * b.w + ay * b.z - az * b.y;
-			double y = aw * b.y + ay * b.w + az * b.x - ax * b.z;
-			double z = aw * b.z + az * b.w + ax * b.y - ay * b.x;
-			double w = aw * b.w - ax * b.x - ay * b.y - az * b.z;
-			return (float)(2 * Math.Atan2(Math.Sqrt(x * x + y * y + z * z), Math.Abs(w)) * 180.0 / Math.PI);
+			Quaternion d = new Quaternion(-a.x, -a.y, -a.z, a.w) * b;
+			return (float)(2 * Math.Atan2(Math.Sqrt((double)d.x * d.x + (double)d.y * d.y + (double)d.z * d.z), Math.Abs(d.w)) * 180.0 / Math.PI);
 		}
 
 		public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
