@@ -30,6 +30,13 @@ namespace UnityEngine
 					if (g.active && c is MonoBehaviour && (!once || started.Add(c))) Send(c, message);
 		}
 
+		/// <summary>OnDestroy of each of the object's components, then the object leaves the scene.</summary>
+		static void Remove(GameObject g)
+		{
+			foreach (Component c in g.components) Send(c, "OnDestroy");
+			GameObject.all.Remove(g);
+		}
+
 		/// <summary>Host: one frame. Start for the components not started yet, then Update, then OnGUI
 		/// once, then the frame's destructions; a quit asked for in the frame ends the game.</summary>
 		public static void RunFrame()
@@ -39,11 +46,7 @@ namespace UnityEngine
 			SendAll("Update", false);
 			GUI.enabled = true;
 			SendAll("OnGUI", false);
-			foreach (GameObject g in destroyed.ToArray())
-			{
-				foreach (Component c in g.components) Send(c, "OnDestroy");
-				GameObject.all.Remove(g);
-			}
+			foreach (GameObject g in destroyed.ToArray()) Remove(g);
 			destroyed.Clear();
 			Input.EndFrame();
 			if (Application.quitRequested) Quit();
@@ -52,8 +55,7 @@ namespace UnityEngine
 		/// <summary>Host: quits as the engine does: OnDestroy runs on every object still alive.</summary>
 		public static void Quit()
 		{
-			foreach (GameObject g in GameObject.all.ToArray())
-				foreach (Component c in g.components) Send(c, "OnDestroy");
+			foreach (GameObject g in GameObject.all.ToArray()) Remove(g);
 			Clear();
 			hasQuit = true;
 		}
