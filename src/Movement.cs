@@ -206,7 +206,7 @@ public class Movement : MonoBehaviour {
 				// within 1 degree and snaps to the target.
 				transform.rotation=Quaternion.Slerp(transform.rotation, toRotation, Time.deltaTime*speed);
 				bool termina=false;
-				if(Quaternion.Angle(transform.rotation, toRotation)<1f || skip)
+				if(Quaternion.Angle(transform.rotation, toRotation)<1f || this.skip)
 				{
 					transform.rotation=toRotation;
 					termina=true;

@@ -54,10 +54,13 @@ public class RuleTests
 	[Fact]
 	public void ALongReplayEndsInTheSameStickersAndLeavesKeysAnimated()
 	{
-		Game game = new Game().Run("key D").Settle();
-		for (int i = 0; i < 11; i++) game.Run(i % 2 == 0 ? "key F" : "key R").Settle();
+		Game game = new Game().Run("key D").Settle().Run("key F").Settle();
+		string afterTwo = game.Faces();
+		for (int i = 0; i < 10; i++) game.Run(i % 2 == 0 ? "key R" : "key F").Settle();
 		string before = game.Faces();
-		game.Restart().Click("Shuffle 5").Settle();
+		// The two moves before the last 10 each end on the frame after the one that starts them.
+		Assert.Equal(afterTwo, game.Restart().Run("wait 2").Faces());
+		game.Click("Shuffle 5").Settle();
 		Assert.Equal(before, game.Faces());
 		game.Run("key D", "wait 5");
 		Assert.Contains("-", game.Faces());
