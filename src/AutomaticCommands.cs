@@ -101,7 +101,9 @@ public class AutomaticCommands : MonoBehaviour
             }
 
             Solver.ClearHistory();
-            // Restores manual speed in case the reset lands while a scramble queue is active.
+            // A reset ends a scramble: its queued turns are dropped and the manual speed comes
+            // back.
+            this.commands.Clear();
             Movement.SetSpeed(GameConfig.GetInstance().rotationSpeed);
         }
     }
@@ -109,7 +111,7 @@ public class AutomaticCommands : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
     {
-        if (Input.GetKeyDown(KeyCode.Z))
+        if (Input.GetKeyDown(KeyCode.Z) && Solver.GetInstance().AllowCommands())
         {
             this.RandomCommands(5);
         }

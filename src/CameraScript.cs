@@ -47,12 +47,17 @@ public class CameraScript : MonoBehaviour {
 
         if (Input.GetKey(KeyCode.Minus))
         {
-            // Zoom steps 0.1 per frame with no clamp, so the size can go to zero or below.
+            // Zoom steps 0.1 per frame. Zooming in stops at size 1, as the zoom-in button does, so
+            // the view can't collapse or flip.
             Camera.mainCamera.orthographicSize += 0.1f;
         }
         else if (Input.GetKey(KeyCode.Equals))
         {
             Camera.mainCamera.orthographicSize -= 0.1f;
+            if (Camera.mainCamera.orthographicSize < 1f)
+            {
+                Camera.mainCamera.orthographicSize = 1f;
+            }
         }
 
         if (this.cubeColider != null)

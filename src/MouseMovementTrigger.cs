@@ -507,8 +507,8 @@ public class MouseMovementTrigger : MonoBehaviour
                 // Vertical tilting is the default. A 90 degree side swipe is used only when
                 // horizontal swipes are enabled, the x movement is at least
                 // horizontalGestureSensitivity, and it falls outside the band between -2 times and
-                // 2 times the y movement.
-                if (deltaPosition.x<horizontalGestureSensitivity && deltaPosition.x>-horizontalGestureSensitivity || ((deltaPosition.x < 2 * deltaPosition.y) && (deltaPosition.x > -2 * deltaPosition.y)) || !GameConfig.GetInstance().horizSwipe)
+                // 2 times the size of the y movement, up or down.
+                if (deltaPosition.x<horizontalGestureSensitivity && deltaPosition.x>-horizontalGestureSensitivity || ((deltaPosition.x < 2 * Mathf.Abs(deltaPosition.y)) && (deltaPosition.x > -2 * Mathf.Abs(deltaPosition.y))) || !GameConfig.GetInstance().horizSwipe)
                 {
                     Vector3 rotVector = Camera.mainCamera.transform.right * deltaPosition.y * mouseSpeed;
 

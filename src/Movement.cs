@@ -97,16 +97,16 @@ public class Movement : MonoBehaviour {
 	{
 		if(gameConfig==null){
 			gameConfig=GameConfig.GetInstance();
-			isGameConfigNull=false;
+			if(gameConfig!=null) isGameConfigNull=false;
 		}
 		if(isGameConfigNull){
 			Debug.LogError("No Game Config! Create an empty object with the GameConfig script");
 			isGameConfigNull=false;
 		}
 		// keyDown only starts a turn while STILL; the animation runs on later calls with keyDown
-		// false.
+		// false. No single turn starts while the first half of a double turn waits for its second.
 		if(keyDown){
-			if(state==State.STILL){
+			if(state==State.STILL && !(me1 && (keyCodeNow==keyCodeH||keyCodeNow==keyCodeAH))){
 				this.skip=skip;
 				if(keyCodeNow==keyCodeH||keyCodeNow==keyCodeAH)
 				{
@@ -266,7 +266,7 @@ public class Movement : MonoBehaviour {
 	{
 		if(gameConfig==null){
 			gameConfig=GameConfig.GetInstance();
-			isGameConfigNull=false;
+			if(gameConfig!=null) isGameConfigNull=false;
 		}
 		if(isGameConfigNull){
 			Debug.LogError("No Game Config! Create an empty object with the GameConfig script");
@@ -293,7 +293,10 @@ public class Movement : MonoBehaviour {
 		RotateFace(keyDown, keyCodeNow, true, false);
 	}
 	
+	/// <summary>
+	/// The first half of a double turn that waits for its second counts as a turn under way.
+	/// </summary>
 	public static State getState(){
-		return state;
+		return (me1 && state==State.STILL) ? State.DOUBLE_ROTATING : state;
 	}
 }

@@ -130,7 +130,7 @@ public class Solver : MonoBehaviour {
 				Movement.SetSpeed(GameConfig.GetInstance().rotationSpeed);
 			}
 		}
-		if(Input.GetKeyDown(KeyCode.C) && Movement.getState()==Movement.State.STILL)
+		if(Input.GetKeyDown(KeyCode.C) && AllowCommands() && Movement.getState()==Movement.State.STILL)
 		{
 			state=State.SOLVE;
 		}

@@ -19,9 +19,9 @@ public class TouchTrailRender : MonoBehaviour {
 	void Update () {
 		if(defaultTouch!=null){
 			if(Input.touchCount>0){
-				// ScreenToWorldPoint gets the screen position with z 0, so the point lies on the
-				// camera's near position rather than on the cube.
-				touches[0].transform.position=Camera.mainCamera.ScreenToWorldPoint(Input.GetTouch(0).position);
+				// The point under the finger is taken 1 unit in front of the camera, before the
+				// cube, so the trail is seen over it.
+				touches[0].transform.position=Camera.mainCamera.ScreenToWorldPoint(new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 1f));
 				if(!touches[0].active) touches[0].active=true;
 			}else if(touches[0].active) touches[0].active=false;
 		}

@@ -29,6 +29,13 @@ public class JobTests
 		Assert.Equal("sound: faceClick1\nsound: faceClick0\n", game.output.ToString());
 		game.Run("quit");
 		Assert.Equal("[{\"faceID\":0,\"aH\":true}]", PlayerPrefs.GetString("movementHistory", ""));
+		// Y on the frame the F turn ends: the bottom centre, updated before the front one, misses
+		// it, and the top one's half waits for a second Y: R does nothing and a shuffle waits.
+		string turnedF = new Game().Run("key F").Settle().Faces();
+		game = new Game().Run("key F", "wait 24", "key Y", "key R", "key Z", "wait 40");
+		Assert.Equal(turnedF, game.Faces());
+		game.Run("key Y").Settle().Run("quit");
+		Assert.Equal(8, game.SavedMoves());
 	}
 
 	[Fact]
@@ -47,6 +54,8 @@ public class JobTests
 		Assert.True(game.Solved());
 		game.Run("key U").Settle().Click("Reset").Run("quit");
 		Assert.Equal(0, game.SavedMoves());
+		// X on the frame a shuffle turn ends resets, and the rest of the shuffle is dropped.
+		Assert.True(new Game().Run("key Z", "wait 4", "key X").Settle().Solved());
 	}
 
 	[Fact]
@@ -78,7 +87,8 @@ public class JobTests
 		string before = game.Faces();
 		game.Restart();
 		Assert.True(game.Greyed("Shuffle 5") && game.Greyed("Undo") && game.Greyed("Undo All") && !game.Greyed("Reset"));
-		game.Settle();
+		// Their keys, Z and C, wait for the replay too.
+		game.Run("key Z", "key C").Settle();
 		Assert.Equal(before, game.Faces());
 		Assert.False(game.Greyed("Shuffle 5"));
 	}
@@ -111,6 +121,8 @@ public class JobTests
 		Assert.Equal(8.66f, game.Camera().position.magnitude, 2);
 		game = new Game("s\thorizSwipe\ttrue").Run("down 100 500", "move 200 500", "up").Settle();
 		Near(new Vector3(-5, 5, -5), game.Camera().position);
+		game = new Game("s\thorizSwipe\ttrue").Run("down 100 500", "move 120 420", "up").Settle();
+		Assert.NotEqual(5f, game.Camera().position.y, 2);
 	}
 
 	[Fact]
@@ -213,7 +225,7 @@ public class JobTests
 		GameObject touch = PlayerLoop.objects.Single(g => g.name == "Touch Trail");
 		Input.SetTouches(new Vector2(400, 300));
 		game.Run("wait 1");
-		Near(game.Camera().position, touch.transform.position);
+		Near(game.Camera().position + game.Camera().forward, touch.transform.position);
 		Input.SetTouches();
 		Assert.DoesNotContain("Touch Trail", game.Run("wait 1").host.Print());
 	}
