@@ -29,14 +29,15 @@ public class Movement : MonoBehaviour {
 	public KeyCode keyCodeDoubleAH=KeyCode.S;
 	public KeyCode keyCodeDoubleH=KeyCode.Alpha2;
 	
-	private bool me0=false;
-	private int me_index;
+	private bool turning=false;
+	private int doubleHalf;
 	/// <summary>
 	/// Static, so the two presses of a double turn may come from different faces. The first press
-	/// sets me1, the second sets me2 and starts the shared DOUBLE_ROTATING state.
+	/// sets firstHalfPressed, the second sets secondHalfPressed and starts the shared
+	/// DOUBLE_ROTATING state.
 	/// </summary>
-	private static bool me1=false;
-	private static bool me2=false;
+	private static bool firstHalfPressed=false;
+	private static bool secondHalfPressed=false;
 	
 	private bool aH=true;
 	
@@ -106,24 +107,24 @@ public class Movement : MonoBehaviour {
 		// keyDown only starts a turn while STILL; the animation runs on later calls with keyDown
 		// false. No single turn starts while the first half of a double turn waits for its second.
 		if(keyDown){
-			if(state==State.STILL && !(me1 && (keyCodeNow==keyCodeH||keyCodeNow==keyCodeAH))){
+			if(state==State.STILL && !(firstHalfPressed && (keyCodeNow==keyCodeH||keyCodeNow==keyCodeAH))){
 				this.skip=skip;
 				if(keyCodeNow==keyCodeH||keyCodeNow==keyCodeAH)
 				{
 					state=State.ROTATING;
-					me0 = true;
+					turning = true;
 				}else if(keyCodeNow==keyCodeDoubleH||keyCodeNow==keyCodeDoubleAH)
 				{
-					if(!me1 && !me2){
-						me1=true;
-						me0=true;
-						me_index=1;
-					}else if(!me2)
+					if(!firstHalfPressed && !secondHalfPressed){
+						firstHalfPressed=true;
+						turning=true;
+						doubleHalf=1;
+					}else if(!secondHalfPressed)
 					{
 						state=State.DOUBLE_ROTATING;
-						me2 = true;
-						me0=true;
-						me_index=2;
+						secondHalfPressed = true;
+						turning=true;
+						doubleHalf=2;
 					}
 				}
 				if(gameConfig.faceClick1!=null && GameConfig.GetInstance().sfx){
@@ -136,14 +137,14 @@ public class Movement : MonoBehaviour {
                 Quaternion rQuaternion = Quaternion.AngleAxis(90, rotationAxis);
 
 				aH=true;
-				if(me_index==2)
+				if(doubleHalf==2)
 				{
 					rQuaternion=Quaternion.AngleAxis(90, -rotationAxis);
 					aH=false;
 				}
 				if(keyCodeNow==keyCodeH||keyCodeNow==keyCodeDoubleH)
 				{
-					if(me_index==2){
+					if(doubleHalf==2){
 						rQuaternion=Quaternion.AngleAxis(90, rotationAxis);
 						aH=true;
 					}else{
@@ -199,7 +200,7 @@ public class Movement : MonoBehaviour {
 				}
 			}
 		}else if(state==State.ROTATING || state==State.DOUBLE_ROTATING){
-			if(me0)
+			if(turning)
 			{
 				Quaternion prevRotation= transform.rotation;
 				// The slerp factor depends on the frame, so the turn eases out. It stops once
@@ -234,28 +235,28 @@ public class Movement : MonoBehaviour {
 		                    AudioSource.PlayClipAtPoint(gameConfig.faceClick0, Vector3.zero);
 		                }
 						state=State.STILL;
-						me0=false;
-						me1=false;
-						me2=false;
-						me_index=0;
-					}else if(me_index==1)
+						turning=false;
+						firstHalfPressed=false;
+						secondHalfPressed=false;
+						doubleHalf=0;
+					}else if(doubleHalf==1)
 					{
-						me1=false;
-						me_index=0;
-						me0=false;
-					}else if(me_index==2)
+						firstHalfPressed=false;
+						doubleHalf=0;
+						turning=false;
+					}else if(doubleHalf==2)
 					{
-						me2=false;
-						me_index=0;
-					}else if(!me1 && !me2)
+						secondHalfPressed=false;
+						doubleHalf=0;
+					}else if(!firstHalfPressed && !secondHalfPressed)
 					{
 						if(gameConfig.faceClick0!=null && GameConfig.GetInstance().sfx){
 		                    AudioSource.PlayClipAtPoint(gameConfig.faceClick0, Vector3.zero);
 		                }
 						state=State.STILL;
-						me0=false;
-						me1=false;
-						me2=false;
+						turning=false;
+						firstHalfPressed=false;
+						secondHalfPressed=false;
 					}
 				}
 			}
@@ -297,6 +298,6 @@ public class Movement : MonoBehaviour {
 	/// The first half of a double turn that waits for its second counts as a turn under way.
 	/// </summary>
 	public static State getState(){
-		return (me1 && state==State.STILL) ? State.DOUBLE_ROTATING : state;
+		return (firstHalfPressed && state==State.STILL) ? State.DOUBLE_ROTATING : state;
 	}
 }
