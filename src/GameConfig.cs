@@ -131,14 +131,14 @@ public class GameConfig : MonoBehaviour
 
         foreach (GameObject edgeCube in this.edgeCubes)
         {
-            AssignMaterials vertexCubeMaterials = edgeCube.GetComponent<AssignMaterials>();
-            vertexCubeMaterials.assignMaterials();
+            AssignMaterials edgeCubeMaterials = edgeCube.GetComponent<AssignMaterials>();
+            edgeCubeMaterials.assignMaterials();
         }
 
         foreach (GameObject centralCube in this.centralCubes)
         {
-            AssignMaterials vertexCubeMaterials = centralCube.GetComponent<AssignMaterials>();
-            vertexCubeMaterials.assignMaterials();
+            AssignMaterials centralCubeMaterials = centralCube.GetComponent<AssignMaterials>();
+            centralCubeMaterials.assignMaterials();
         }
 
         // The skybox gets the opposite face's colour on each side, so each face appears against

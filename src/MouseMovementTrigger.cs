@@ -187,7 +187,7 @@ public class MouseMovementTrigger : MonoBehaviour
                     Debug.Log(alignment);
 
                     // compute first rotation
-                    rotation = Quaternion.LookRotation(-firstNormalVector) * Quaternion.identity;
+                    rotation = Quaternion.LookRotation(-firstNormalVector);
 
 
                     // compute remaining rotations
@@ -380,7 +380,7 @@ public class MouseMovementTrigger : MonoBehaviour
                     Debug.Log(alignment);
 
                     // compute first rotation
-                    rotation = Quaternion.LookRotation(-firstNormalVector) * Quaternion.identity;
+                    rotation = Quaternion.LookRotation(-firstNormalVector);
 
 
                     // compute remaining rotations
@@ -468,9 +468,9 @@ public class MouseMovementTrigger : MonoBehaviour
 								Ray centralRay = new Ray(cube.transform.position, -hit.normal);
 								RaycastHit centralHit = new RaycastHit();
 								
-								foreach (GameObject cView in centralCubes) {
-									if (cView.collider.Raycast(centralRay, out centralHit, 100)) {
-										centralCube = cView;
+								foreach (GameObject centralNode in centralCubes) {
+									if (centralNode.collider.Raycast(centralRay, out centralHit, 100)) {
+										centralCube = centralNode;
 										
 										gestureState = State.GESTURE_ACTIVATE;
 										
@@ -479,16 +479,16 @@ public class MouseMovementTrigger : MonoBehaviour
 										
 										Vector3 VN = Vector3.Cross(v1, v2);
 										
-										Movement centralCubeAxis = centralCube.GetComponent<Movement>();
-										float dotProduct = Vector3.Dot(centralCubeAxis.RotationAxis, VN);
+										Movement centralCubeMovement = centralCube.GetComponent<Movement>();
+										float dotProduct = Vector3.Dot(centralCubeMovement.RotationAxis, VN);
 
                                         if (dotProduct >= 0)
                                         {
-                                            centralCubeAxis.RotateFace(true, centralCubeAxis.keyCodeAH);
+                                            centralCubeMovement.RotateFace(true, centralCubeMovement.keyCodeAH);
                                         }
                                         else
                                         {
-                                            centralCubeAxis.RotateFace(true, centralCubeAxis.keyCodeH);
+                                            centralCubeMovement.RotateFace(true, centralCubeMovement.keyCodeH);
                                         }
 								    }
 							    }
@@ -626,7 +626,7 @@ public class MouseMovementTrigger : MonoBehaviour
 
 
                     // compute first rotation
-                    hint1.transform.rotation = Quaternion.LookRotation(-firstNormalVector) * Quaternion.identity;
+                    hint1.transform.rotation = Quaternion.LookRotation(-firstNormalVector);
 
 
                     // compute remaining rotations
@@ -670,10 +670,10 @@ public class MouseMovementTrigger : MonoBehaviour
 								Ray centralRay = new Ray(cube.transform.position, firstCubeMovement.RotationAxis);
 								RaycastHit centralHit = new RaycastHit();
 								
-								foreach (GameObject cView in centralCubes) {
-									if (cView.collider.Raycast(centralRay, out centralHit, 100)) {
+								foreach (GameObject centralNode in centralCubes) {
+									if (centralNode.collider.Raycast(centralRay, out centralHit, 100)) {
 										
-										centralCube = cView;
+										centralCube = centralNode;
 									}
 								}
 								
