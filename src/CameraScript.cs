@@ -17,8 +17,7 @@ public class CameraScript : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
 	{
-        Quaternion r = Quaternion.LookRotation(Vector3.zero - transform.position);
-        transform.rotation = r;
+        transform.rotation = Quaternion.LookRotation(Vector3.zero - transform.position);
     }
 
 	// Update is called once per frame

@@ -24,31 +24,22 @@ public static class FaceIDExtensions
     /// </summary>
     public static Quaternion getHintRotation (this FaceID faceID)
     {
-        Vector3 rot = new Vector3(0f, 90f, 0f);
-        Quaternion q = Quaternion.Euler(rot);
+        Quaternion q = Quaternion.Euler(new Vector3(0f, 90f, 0f));
 
         switch (faceID)
         {
             case FaceID.FRONT:
                 return q;
             case FaceID.BACK:
-                rot = new Vector3(0f, 90f, 0f);
-                q = Quaternion.Euler(rot);
-                return q;
+                return Quaternion.Euler(new Vector3(0f, 90f, 0f));
             case FaceID.TOP:
-                rot = new Vector3(0f, 0f, 90f);
-                q = Quaternion.Euler(rot);
-                return q;
+                return Quaternion.Euler(new Vector3(0f, 0f, 90f));
             case FaceID.BOTTOM:
-                rot = new Vector3(0f, 0f, 90f);
-                q = Quaternion.Euler(rot);
-                return q;
+                return Quaternion.Euler(new Vector3(0f, 0f, 90f));
             case FaceID.LEFT:
-                q = Quaternion.identity;
-                return q;
+                return Quaternion.identity;
             case FaceID.RIGHT:
-                q = Quaternion.identity;
-                return q;
+                return Quaternion.identity;
             default:
                 return q;
         }
