@@ -8,7 +8,7 @@ public class JobTests
 	static void Near(Vector3 expected, Vector3 actual) { Assert.True((expected - actual).magnitude < 0.01f, expected + " != " + actual); }
 
 	[Fact]
-	public void J01_ColoursAtStart()
+	public void ColoursAtStart()
 	{
 		Game game = new Game();
 		Assert.Equal("Red Red Red Red Red Red Red Red Red", string.Join(" ", game.Face("front")));
@@ -19,7 +19,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J02_FaceTurnByKey()
+	public void FaceTurnByKey()
 	{
 		Game game = new Game().Run("key F", "wait 5");
 		Assert.Equal("-", game.Face("right")[0]);
@@ -39,7 +39,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J03_Shuffle()
+	public void Shuffle()
 	{
 		Game game = new Game().Run("key Z").Settle();
 		Assert.False(game.Solved());
@@ -48,7 +48,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J04_Reset()
+	public void Reset()
 	{
 		Game game = new Game().Run("key F").Settle().Run("key R").Settle().Run("key X", "wait 1");
 		Assert.True(game.Solved());
@@ -59,7 +59,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J05_Undo()
+	public void Undo()
 	{
 		Game game = new Game().Run("key F").Settle();
 		string afterF = game.Faces();
@@ -70,7 +70,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J06_UndoAll()
+	public void UndoAll()
 	{
 		Game game = new Game().Run("key F").Settle().Run("key U").Settle().Click("Shuffle 5").Settle().Click("Undo All").Settle();
 		Assert.True(game.Solved());
@@ -81,7 +81,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J07_HistoryKeptAcrossRuns()
+	public void HistoryKeptAcrossRuns()
 	{
 		Game game = new Game().Run("key F").Settle().Run("key R").Settle();
 		string before = game.Faces();
@@ -94,7 +94,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J08_TurnByMouseDrag()
+	public void TurnByMouseDrag()
 	{
 		Game game = new Game();
 		game.Run("down " + game.At(0, 1, -1.5f), "move " + game.At(1, 1, -1.5f), "up").Settle();
@@ -103,7 +103,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J09_MiddleLayerByMouse()
+	public void MiddleLayerByMouse()
 	{
 		Game game = new Game("s\tdoubleMovement\ttrue");
 		game.Run("down " + game.At(0, 1, -1.5f), "move " + game.At(0, 0, -1.5f), "up").Settle();
@@ -114,7 +114,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J10_CameraByMouse()
+	public void CameraByMouse()
 	{
 		Game game = new Game().Run("down 100 500", "move 100 450", "up");
 		Assert.NotEqual(5f, game.Camera().position.y, 2);
@@ -126,7 +126,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J11_HintArrows()
+	public void HintArrows()
 	{
 		Game game = new Game();
 		game.Run("down " + game.At(0, 1, -1.5f), "wait 1");
@@ -137,7 +137,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J12_CameraByKeys()
+	public void CameraByKeys()
 	{
 		Game game = new Game().Run("hold RightArrow 30", "hold Minus 10");
 		Assert.NotEqual(5f, game.Camera().position.x, 2);
@@ -149,7 +149,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J13_ZoomButtons()
+	public void ZoomButtons()
 	{
 		Game game = new Game().Run("down 765 25", "wait 40", "up");
 		Assert.Equal(1f, UnityEngine.Camera.mainCamera.orthographicSize);
@@ -158,7 +158,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J14_SoundToggle()
+	public void SoundToggle()
 	{
 		Game game = new Game().Click("sfxOnIcon").Run("key F").Settle();
 		Assert.Equal("", game.output.ToString());
@@ -169,7 +169,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J15_SettingsScreen()
+	public void SettingsScreen()
 	{
 		Game game = new Game().Click("settingsIcon").Run("wait 1");
 		Assert.Equal(new[] { "Hints : ON", "Reset Camera", "Middle Layer Move (Experimental) : OFF", "Horiz. Swipe (Experimental) : OFF", "Front Color (Red) : Red",
@@ -185,7 +185,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J16_CameraKeptAcrossRuns()
+	public void CameraKeptAcrossRuns()
 	{
 		Game game = new Game().Run("hold LeftArrow 20", "hold UpArrow 10");
 		Vector3 position = game.Camera().position, angles = game.Camera().rotation.eulerAngles;
@@ -198,7 +198,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J17_TurnByTouch()
+	public void TurnByTouch()
 	{
 		Game game = new Game();
 		game.Run("tap " + game.At(1, 1, -1.5f)).Settle();
@@ -211,7 +211,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J18_Trails()
+	public void Trails()
 	{
 		Game game = new Game();
 		game.Run("down " + game.At(0, 0, -1.5f));
@@ -231,7 +231,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J19_MaterialsComponent()
+	public void MaterialsComponent()
 	{
 		new Game();
 		GameObject piece = new GameObject("piece");
@@ -248,7 +248,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J20_FaceAndAxisHelpers()
+	public void FaceAndAxisHelpers()
 	{
 		Assert.Equal(Quaternion.Euler(new Vector3(0, 90, 0)), Movement.FaceID.BACK.getHintRotation());
 		Assert.Equal(Quaternion.Euler(new Vector3(0, 0, 90)), Movement.FaceID.BOTTOM.getHintRotation());
