@@ -345,17 +345,17 @@ public class MouseMovementTrigger : MonoBehaviour
 									// degrees here. The exact target pose is stored, and the
 									// animation snaps to it at the end so rounding error from many
 									// small steps does not build up.
-									Transform m_transform = Instantiate(empty) as Transform;
-									m_transform.rotation = Camera.mainCamera.transform.rotation;
-									m_transform.position = Camera.mainCamera.transform.position;
+									Transform cameraCopy = Instantiate(empty) as Transform;
+									cameraCopy.rotation = Camera.mainCamera.transform.rotation;
+									cameraCopy.position = Camera.mainCamera.transform.position;
 									
-									m_transform.RotateAround(Vector3.zero, rotateAxis, 90);
-									cameraFinalTransformPosition = m_transform.position;
-									cameraFinalTransformRotation = m_transform.rotation;                    
+									cameraCopy.RotateAround(Vector3.zero, rotateAxis, 90);
+									cameraFinalTransformPosition = cameraCopy.position;
+									cameraFinalTransformRotation = cameraCopy.rotation;                    
 									
 									// The temporary object exists only to compute the pose. It is
 									// destroyed in the same frame.
-									Destroy(m_transform.gameObject);
+									Destroy(cameraCopy.gameObject);
 									
 									gestureState = State.CAMERA_AXIS_ROTATE;
 		                            break;
@@ -584,9 +584,9 @@ public class MouseMovementTrigger : MonoBehaviour
                     
                     rotated = 0;
                     
-                    Transform m_transform = Instantiate(empty) as Transform;
-                    m_transform.rotation = Camera.mainCamera.transform.rotation;
-                    m_transform.position = Camera.mainCamera.transform.position;
+                    Transform cameraCopy = Instantiate(empty) as Transform;
+                    cameraCopy.rotation = Camera.mainCamera.transform.rotation;
+                    cameraCopy.position = Camera.mainCamera.transform.position;
                     
                     // A positive x delta means the mouse moved left, and the axis is flipped to
                     // match that swipe direction.
@@ -595,11 +595,11 @@ public class MouseMovementTrigger : MonoBehaviour
                         rotateAxis = -rotateAxis;
                     }
                     
-                    m_transform.RotateAround(Vector3.zero, rotateAxis, 90);
-                    cameraFinalTransformPosition = m_transform.position;
-                    cameraFinalTransformRotation = m_transform.rotation;
+                    cameraCopy.RotateAround(Vector3.zero, rotateAxis, 90);
+                    cameraFinalTransformPosition = cameraCopy.position;
+                    cameraFinalTransformRotation = cameraCopy.rotation;
                     
-                    Destroy(m_transform.gameObject);
+                    Destroy(cameraCopy.gameObject);
                     
                     gestureState = State.CAMERA_AXIS_ROTATE;
                 }
@@ -710,15 +710,15 @@ public class MouseMovementTrigger : MonoBehaviour
 								rotateAxis = -Vector3.Cross(firstCube.transform.position, cube.transform.position);
 								rotated = 0;
 								
-								Transform m_transform = Instantiate(empty) as Transform;
-								m_transform.rotation = Camera.mainCamera.transform.rotation;
-								m_transform.position = Camera.mainCamera.transform.position;
+								Transform cameraCopy = Instantiate(empty) as Transform;
+								cameraCopy.rotation = Camera.mainCamera.transform.rotation;
+								cameraCopy.position = Camera.mainCamera.transform.position;
 								
-								m_transform.RotateAround(Vector3.zero, rotateAxis, 90);
-								cameraFinalTransformPosition = m_transform.position;
-								cameraFinalTransformRotation = m_transform.rotation;
+								cameraCopy.RotateAround(Vector3.zero, rotateAxis, 90);
+								cameraFinalTransformPosition = cameraCopy.position;
+								cameraFinalTransformRotation = cameraCopy.rotation;
 								
-								Destroy(m_transform.gameObject);
+								Destroy(cameraCopy.gameObject);
 								
 								gestureState = State.CAMERA_AXIS_ROTATE;
 								break;
